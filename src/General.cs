@@ -1,0 +1,203 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+using MiniJSON;
+using Console = Brivitra.Console;
+
+public class General : MonoBehaviour
+{
+	
+    public static string[] equipos_nombre = { "", "leche" , "cacao" , "avellanas" , "azucar" };
+	
+	private Sonidos sonidos;
+	
+    // Use this for initialization
+    void Start()
+    {
+		DontDestroyOnLoad(gameObject);
+		
+		Application.LoadLevel(1);
+		
+		sonidos = (Sonidos)GameObject.Find("Sonidos").GetComponent("Sonidos");
+		
+		Global.sonido_activado = true;
+		
+		if(Application.isWebPlayer)
+		{
+			Application.ExternalCall("queryUserId");
+		}
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void Pantalla(string cual)
+    {
+        if (cual == "Enfrentamiento")
+        {
+			Global.computer_equipo = Global.user_equipo;
+			
+			while(Global.computer_equipo == Global.user_equipo)
+			{
+				Global.computer_equipo = (int)Mathf.Floor(UnityEngine.Random.value * 4) + 1;
+			}
+			
+            Application.LoadLevel(2);
+			
+			StartCoroutine("GetPartidaTransaction");
+        }
+
+        if (cual == "Juego")
+        {
+			sonidos.PonPartido(true);
+            Application.LoadLevel(3);
+        }
+
+        if (cual == "Resultado")
+        {
+			sonidos.PonPartido(false);
+            Application.LoadLevel(4);
+        }
+		
+		if (cual == "Entrada")
+        {
+			Application.LoadLevel(1);
+        }
+		
+		if (cual == "MenuDesdeJuego")
+        {
+			sonidos.PonPartido(false);
+			Application.LoadLevel(1);
+        }
+		
+		if (cual == "JuegoDesdeJuego")
+        {
+			Global.puntuacion[0] = 0;
+			Global.puntuacion[1] = 0;
+			
+			Application.LoadLevel(3);
+        }
+    }
+	
+	public void GuardaResultado()
+	{
+		if(Global.internet == 1)
+		{
+			StartCoroutine("SavePuntuacion");		
+		}
+	}
+	
+	private IEnumerator GetPartidaTransaction()
+    {
+		string url_final = "";
+		
+		if(Global.user_equipo != -1) 
+		{
+			url_final = Uri.EscapeUriString(Global.ruta_server + "new/" + Global.user_id + "|" + Global.game_id + "|" + equipos_nombre[Global.user_equipo] + "|" + Global.disposivo);
+		}
+		else
+		{
+			url_final = Uri.EscapeUriString(Global.ruta_server + "new/" + Global.user_id + "|" + Global.game_id + "|" + "-1" + "|" + Global.disposivo);
+		}
+		
+		Console.Log(": " + url_final);
+		
+		WWW peticion = new WWW(url_final);
+		yield return peticion;
+		
+		if(peticion.error != null)
+		{
+			Console.Log("Error: " + peticion.error);
+		}
+		else
+		{
+			IDictionary resultado = (IDictionary)Json.Deserialize(peticion.text);
+        	Global.partida_id = ((string)resultado["transaction"] );
+        	Console.Log("id partida: " + Global.partida_id );
+		}
+    }
+	
+	private IEnumerator SavePuntuacion()
+    {
+		string url_final = Uri.EscapeUriString(Global.ruta_server + "get/" + Global.partida_id + "|" + Global.game_id);
+		WWW peticion = new WWW(url_final);
+		yield return peticion;
+		
+		if(peticion.error != null)
+		{
+			Console.Log("Error: " + peticion.error);
+		}
+		else
+		{
+			IDictionary resultado = (IDictionary)Json.Deserialize(peticion.text);
+        	Global.puntuacion_token = ((string)resultado["token"] );
+			
+			StartCoroutine("SavePuntuacionFinal");
+		}
+    }
+	
+	private IEnumerator SavePuntuacionFinal()
+    {
+		string[] hash_array = {"HASH_SALT_0",
+							   "HASH_SALT_1",
+							   "HASH_SALT_2",
+							   "HASH_SALT_3",
+							   "HASH_SALT_4",
+							   "HASH_SALT_5",
+							   "HASH_SALT_6",
+							   "HASH_SALT_7",
+							   "HASH_SALT_8",
+							   "HASH_SALT_9"};
+		
+		int id = int.Parse(Global.partida_id);
+		int resto = id % 10;
+		
+		System.Security.Cryptography.SHA1 sha1 = System.Security.Cryptography.SHA1.Create();
+		System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
+		
+		byte [] stream = null;
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		string stream_lista = "";
+		
+		stream_lista = hash_array[0].ToString() + Global.puntuacion_token.ToString() + Global.puntos.ToString() + hash_array[resto].ToString() + equipos_nombre[Global.user_equipo].ToString();
+		stream = sha1.ComputeHash(encoding.GetBytes(stream_lista));
+		
+		for (int i = 0; i < stream.Length; i++)
+		{
+			sb.AppendFormat("{0:x2}", stream[i]);
+		}
+		
+		string hash_puntuacion = sb.ToString();
+
+		string url_final = Uri.EscapeUriString(Global.ruta_server + "save/" + Global.puntos.ToString() + "|" + Global.partida_id.ToString() + "|" + hash_puntuacion.ToString()
+												+ "|" + Global.developer_key.ToString() + "|" + Global.disposivo.ToString()+ "|" + Global.resultado_texto.ToString());
+		WWW peticion = new WWW(url_final);
+		yield return peticion;
+		
+		if(peticion.error != null)
+		{
+			Console.Log("Error: " + peticion.error);
+		}
+		else
+		{
+			IDictionary resultado = (IDictionary)Json.Deserialize(peticion.text);
+		}
+    }
+	
+	public void ReturnId(string hash_id)
+	{
+		Global.user_id = hash_id;
+		
+		Application.ExternalEval("console.log(\"" + "Soy el " + Global.user_id + "\"" + ");");
+	}
+	
+	
+	public void FullScreenToogle()
+    {
+		Screen.fullScreen = !Screen.fullScreen;
+    }
+}
