@@ -80,13 +80,23 @@ public class Balon : MonoBehaviour {
 				
 				fuerza_y -= (fuerza_y_original / 3.0f) * Time.deltaTime * multiplicador_velocidad;
 				if((fuerza_y/fuerza_y_original) < 0) fuerza_y = 0;
+				
+				//altura del tiro: parabola segun la fuerza gastada, pico de 200 a medio vuelo
+				if(multiplicador_velocidad != 1){
+					float gastada = Mathf.Clamp01(1 - (Mathf.Abs(fuerza_x) + Mathf.Abs(fuerza_y)) / (Mathf.Abs(fuerza_x_original) + Mathf.Abs(fuerza_y_original)));
+					altura_anadida = 4 * 200.0f * gastada * (1 - gastada);
+				}
 
 			} else {
 				// Once both forces are zero the originals are cleared too, so the next decay
 				// starts from the new throw's values.
 				fuerza_x_original = 0;
 				fuerza_y_original = 0;
+				altura_anadida = 0;
 			}
+			
+			//el sprite a su altura
+			balon.transform.localPosition = new Vector3(0, altura_base+altura+altura_anadida, -2);
 		}
 	
 		

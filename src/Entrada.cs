@@ -621,6 +621,8 @@ public class Entrada : MonoBehaviour
 			yield return new WaitForSeconds(0.5f);
 			
 			seleccion.Mostrar(true);
+			
+			StartCoroutine("ActivaClick" , 1f);
 		}
     }
 	
