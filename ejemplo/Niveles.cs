@@ -125,10 +125,10 @@ public static class Niveles
 		Sprite("FondoAzul", "vs_barra_azul", null, 240, 0);
 		Sprite("FondoRojo", "vs_barra_rojo", null, -240, 0);
 		Sprite("VS", "vs");
-		Sprite("PersoDerecha", "milk_azul", null, 240, 0);
-		Sprite("PersoIzquierda", "milk_rojo", null, -240, 0);
-		Sprite("TextoDerecha", "vs_texto_leche", null, 240, -250);
-		Sprite("TextoIzquierda", "vs_texto_leche", null, -240, -250);
+		Sprite("PersoDerecha", "perso_azul", null, 240, 0);
+		Sprite("PersoIzquierda", "perso_rojo", null, -240, 0);
+		Sprite("TextoDerecha", "vs_texto", null, 240, -250);
+		Sprite("TextoIzquierda", "vs_texto", null, -240, -250);
 		Fade();
 	}
 	
@@ -169,8 +169,8 @@ public static class Niveles
 		Texto("Puntuacion", "0 - 0", marcador);
 		Texto("Tiempo", "00:00", marcador);
 		Texto("Cuarto", "1T", marcador);
-		Sprite("Avatar1", "avatar_leche", marcador);
-		Sprite("Avatar2", "avatar_cacao", marcador);
+		Sprite("Avatar1", "avatar", marcador);
+		Sprite("Avatar2", "avatar", marcador);
 		
 		GameObject opciones = Nuevo("Opciones", gui.gameObject);
 		opciones.AddComponent<Opciones>();
@@ -187,7 +187,7 @@ public static class Niveles
 		GameObject pivote = Nuevo("InstruccionesPivote", gui.gameObject);
 		Sprite("InstruccionesCartela", "instrucciones", pivote).gameObject.AddComponent<MenuPausaInstrucciones>();
 		
-		Sprite("Cartelas", "gol", gui.gameObject).gameObject.AddComponent<Cartelas>();
+		Sprite("Cartelas", "cartela", gui.gameObject).gameObject.AddComponent<Cartelas>();
 		Fade();
 	}
 	
@@ -195,8 +195,8 @@ public static class Niveles
 	{
 		Nuevo("Resultado").AddComponent<Resultado>();
 		Camara("Camara", 320, -10);
-		Sprite("Avatar1", "avatar_leche", null, -250, 0);
-		Sprite("Avatar2", "avatar_cacao", null, 250, 0);
+		Sprite("Avatar1", "avatar", null, -250, 0);
+		Sprite("Avatar2", "avatar", null, 250, 0);
 		foreach(string texto in new string[] { "Avatar1Texto", "Avatar2Texto", "PuntosTexto", "PuntosTextoEquipo", "CopyBoton", "ResultadoTexto" })
 			Texto(texto, "");
 		foreach(string boton in new string[] { "BotonMenu", "BotonRepetir", "BotonResultado" })

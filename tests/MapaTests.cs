@@ -5,12 +5,14 @@ using Xunit;
 
 public class MapaTests
 {
-	static void Igual(float r, float g, float b, Color c) {
+	static void Igual(float r, float g, float b, Color c)
+	{
 		Assert.Equal(r, c.r, 2); Assert.Equal(g, c.g, 2); Assert.Equal(b, c.b, 2);
 	}
 
 	[Fact]
-	public void RenderMeshBuilder_HaceUnaMallaPorTrozo() {
+	public void RenderMeshBuilder_HaceUnaMallaPorTrozo()
+	{
 		tk2dTileMap mapa = Mapa.Crea();
 		mapa.data.Layers[1].skipMeshGeneration = true;
 		RenderMeshBuilder.Build(mapa, false, true);
@@ -32,7 +34,8 @@ public class MapaTests
 	}
 
 	[Fact]
-	public void ColliderBuilder_HaceUnColisorPorTrozo() {
+	public void ColliderBuilder_HaceUnColisorPorTrozo()
+	{
 		tk2dTileMap mapa = Mapa.Crea();
 		ColliderBuilder.Build(mapa, true);
 		SpriteChunk a = mapa.Layers[0].GetChunk(0, 0), b = mapa.Layers[0].GetChunk(1, 0);
@@ -46,7 +49,8 @@ public class MapaTests
 	}
 
 	[Fact]
-	public void ColliderBuilder_SueldaVerticesAMenosDe001() {
+	public void ColliderBuilder_SueldaVerticesAMenosDe001()
+	{
 		var d = Mapa.Baldosa(0, tk2dSpriteDefinition.ColliderType.Mesh);
 		d.colliderVertices = new[] { new Vector3(-0.5f, -0.5f, 0), new Vector3(0.504f, -0.5f, 0), new Vector3(0.52f, 0.5f, 0), new Vector3(-0.5f, 0.5f, 0) };
 		d.colliderIndicesFwd = new[] { 0, 2, 1, 0, 3, 2 };
@@ -60,7 +64,8 @@ public class MapaTests
 	}
 
 	[Fact]
-	public void ColliderBuilder_QuitaLasCarasEntreCajasVecinas() {
+	public void ColliderBuilder_QuitaLasCarasEntreCajasVecinas()
+	{
 		tk2dTileMap mapa = Mapa.Nuevo(2, 1, 2, 1, new[] { Mapa.Baldosa(0, tk2dSpriteDefinition.ColliderType.Box) }, "A");
 		mapa.Layers[0].SetTile(0, 0, 0); mapa.Layers[0].SetTile(1, 0, 0);
 		ColliderBuilder.Build(mapa, true);
@@ -72,7 +77,8 @@ public class MapaTests
 	}
 
 	[Fact]
-	public void RenderMeshBuilder_SoloSubmallasDeMaterialesUsados() {
+	public void RenderMeshBuilder_SoloSubmallasDeMaterialesUsados()
+	{
 		var L = tk2dSpriteDefinition.ColliderType.None;
 		tk2dTileMap mapa = Mapa.Nuevo(2, 1, 2, 1, new[] { Mapa.Baldosa(0, L), Mapa.Baldosa(2, L) }, "A", "B", "C");
 		mapa.Layers[0].SetTile(0, 0, 1); mapa.Layers[0].SetTile(1, 0, 0);
@@ -85,7 +91,8 @@ public class MapaTests
 	}
 
 	[Fact]
-	public void RenderMeshBuilder_MezclaLasCuatroEsquinas() {
+	public void RenderMeshBuilder_MezclaLasCuatroEsquinas()
+	{
 		var d = Mapa.Baldosa(0, tk2dSpriteDefinition.ColliderType.None);
 		d.positions = new[] { new Vector3(-0.3f, -0.5f, 0), new Vector3(0.7f, 0.5f, 0), new Vector3(0.2f, 0, 0), new Vector3(0.45f, -0.5f, 0), new Vector3(1.2f, 1.5f, 0) };
 		d.uvs = new Vector2[5];

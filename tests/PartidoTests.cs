@@ -42,7 +42,7 @@ public class PartidoTests
 		Haz("espera 1");
 		Assert.Equal(1, juego.puntuacion[0]);
 		Assert.Equal("gol", Sprite("Cartelas"));
-		Assert.True(Dijo("Canasta suena"));
+		Assert.True(Dijo("sonido: Canasta suena"));
 		Assert.Equal("1 - 0", Texto("Puntuacion"));
 		juego.duracion_parte = 1;
 		for(int i = 0; i < 60 && Motor.nivel == Escenas.JUEGO; i++) Haz("espera 0.5");

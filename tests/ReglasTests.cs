@@ -17,8 +17,8 @@ public class ReglasTests
 		Assert.Equal(3f, v.x);
 		Assert.Equal(4f, v.y);
 		Assert.Equal(5f, Brivitra.Calcula.Distancia(go, new Vector2(2, 1)));
-		Vector2 n = Brivitra.Calcula.NormalizaV(new Vector2(4, -2));
-		Assert.Equal(new Vector2(1, -0.5f), n);
+		Vector2 n = Brivitra.Calcula.NormalizaV(new Vector2(-4, 2));
+		Assert.Equal(new Vector2(-1, 0.5f), n);
 		n = Brivitra.Calcula.NormalizaV(new Vector2(1, -3));
 		Assert.Equal(-1f, n.y);
 		Assert.Equal(1 / 3f, n.x, 4);
@@ -147,7 +147,7 @@ public class ReglasTests
 		Assert.True(juego.jugadores[0].posesion);
 		Assert.False(Dijo("A puerta"));
 		juego.EliminaPosesion();
-		De<Balon>("Balon").transform.position = juego.jugadores[3].transform.position;
+		De<Balon>("Balon").transform.position = juego.jugadores[3].transform.position + new Vector3(100, 0, 0);
 		Haz("tecla B");
 		Assert.False(juego.jugadores[0].controlado);
 		Assert.True(juego.jugadores[3].controlado);

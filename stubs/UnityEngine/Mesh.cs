@@ -12,13 +12,16 @@ namespace UnityEngine
 		public Color[] colors = new Color[0];
 
 		// Reading gives every submesh's indices in order; setting leaves a single submesh.
-		public int[] triangles {
+		public int[] triangles
+		{
 			get { return subMeshes.SelectMany(t => t).ToArray(); }
 			set { subMeshes = new List<int[]> { value ?? new int[0] }; }
 		}
-		public int subMeshCount {
+		public int subMeshCount
+		{
 			get { return subMeshes.Count; }
-			set {
+			set
+			{
 				while (subMeshes.Count > value) subMeshes.RemoveAt(subMeshes.Count - 1);
 				while (subMeshes.Count < value) subMeshes.Add(new int[0]);
 			}
@@ -27,7 +30,8 @@ namespace UnityEngine
 		public int[] GetTriangles(int submesh) { return subMeshes[submesh]; }
 		public void RecalculateBounds() { }
 		public void RecalculateNormals() { }
-		public void Clear() {
+		public void Clear()
+		{
 			vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0];
 			for (int i = 0; i < subMeshes.Count; ++i) subMeshes[i] = new int[0];
 		}

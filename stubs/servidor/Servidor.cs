@@ -9,7 +9,8 @@ using System.Text;
 using System.Text.Json;
 using System.Threading;
 
-public class Servidor {
+public class Servidor
+{
 	class Usuario { public string nombre, clave, equipo; public string[] ids; }
 	class Transaccion { public string equipo, token; }
 
@@ -22,31 +23,37 @@ public class Servidor {
 	// puntuaciones guardadas: "<transaccion>|<puntos>|<resultado>"
 	public List<string> guardadas = new List<string>();
 
-	public Servidor(int puerto, string archivo_usuarios) {
+	public Servidor(int puerto, string archivo_usuarios)
+	{
 		this.puerto = puerto;
-		foreach (string linea in File.ReadAllLines(archivo_usuarios)) {
+		foreach (string linea in File.ReadAllLines(archivo_usuarios))
+		{
 			string[] p = linea.Trim().Split('|');
 			if (p.Length < 4) continue;
 			usuarios.Add(new Usuario { nombre = p[0], clave = p[1], equipo = p[2], ids = p[3].Split(',') });
 		}
 	}
 
-	public void Inicia() {
+	public void Inicia()
+	{
 		oyente = new HttpListener();
 		oyente.Prefixes.Add("http://localhost:" + puerto + "/");
 		oyente.Start();
 		new Thread(Bucle) { IsBackground = true }.Start();
 	}
 
-	public void Para() {
+	public void Para()
+	{
 		HttpListener o = oyente;
 		oyente = null;
 		if (o == null) return;
 		try { o.Stop(); o.Close(); } catch (Exception) { }
 	}
 
-	void Bucle() {
-		while (true) {
+	void Bucle()
+	{
+		while (true)
+		{
 			HttpListener o = oyente;
 			if (o == null || !o.IsListening) return;
 			HttpListenerContext ctx;
@@ -55,12 +62,14 @@ public class Servidor {
 		}
 	}
 
-	void Atiende(HttpListenerContext ctx) {
+	void Atiende(HttpListenerContext ctx)
+	{
 		string ruta = Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath);
 		Console.WriteLine("peticion: " + ruta);
 		string json = Responde(ruta);
 		HttpListenerResponse r = ctx.Response;
-		if (json == null) {
+		if (json == null)
+		{
 			Console.WriteLine("respuesta: 404");
 			r.StatusCode = 404;
 			r.Close();
@@ -77,46 +86,56 @@ public class Servidor {
 
 	static string Js(string s) { return s == null ? "null" : JsonSerializer.Serialize(s); }
 
-	static string Sha1(string s) {
+	static string Sha1(string s)
+	{
 		return Convert.ToHexString(SHA1.HashData(Encoding.ASCII.GetBytes(s))).ToLowerInvariant();
 	}
 
 	// null = 404
-	string Responde(string ruta) {
+	string Responde(string ruta)
+	{
 		string[] tramos = ruta.TrimStart('/').Split('/', 2);
 		string orden = tramos[0];
 		string[] a = tramos.Length > 1 ? tramos[1].Split('|') : new string[0];
-		lock (cerrojo) {
-			switch (orden) {
+		lock (cerrojo)
+		{
+			switch (orden)
+			{
 			case "test":
 				return "{\"response\": \"ok\"}";
-			case "auth": {
+			case "auth":
+			{
 				Usuario u = a.Length >= 2 ? usuarios.Find(x => x.nombre == a[0] && x.clave == a[1]) : null;
 				if (u == null) return "{\"response\": \"-1\"}";
 				return "{\"response\": [" + string.Join(",", u.ids.Select(Js)) + "]}";
 			}
-			case "team": {
+			case "team":
+			{
 				string id = a.Length >= 1 ? a[0] : "";
 				Usuario u = usuarios.Find(x => x.ids.Contains(id));
 				string h = (u == null || u.equipo == "") ? null : Sha1("HASH_SALT_0" + id + u.equipo);
 				return "{\"response\": " + Js(h) + "}";
 			}
-			case "new": {
+			case "new":
+			{
 				if (a.Length < 4) return null;
 				int t = siguiente++;
 				transacciones[t] = new Transaccion { equipo = a[2] };
 				return "{\"transaction\": " + Js(t.ToString()) + "}";
 			}
-			case "get": {
+			case "get":
+			{
 				Transaccion tr = Busca(a.Length >= 1 ? a[0] : "");
 				if (tr != null) tr.token = Convert.ToHexString(RandomNumberGenerator.GetBytes(8)).ToLowerInvariant();
 				return "{\"token\": " + Js(tr == null ? null : tr.token) + "}";
 			}
-			case "save": {
+			case "save":
+			{
 				if (a.Length < 6) return null;
 				Transaccion tr = Busca(a[1]);
 				bool bien = false;
-				if (tr != null && tr.token != null) {
+				if (tr != null && tr.token != null)
+				{
 					int t = int.Parse(a[1]);
 					string esperado = Sha1("HASH_SALT_0" + tr.token + a[0] + "HASH_SALT_" + (t % 10) + tr.equipo);
 					bien = esperado == a[2].ToLowerInvariant();
@@ -130,14 +149,16 @@ public class Servidor {
 		return null;
 	}
 
-	Transaccion Busca(string texto) {
+	Transaccion Busca(string texto)
+	{
 		int t;
 		if (!int.TryParse(texto, out t)) return null;
 		Transaccion tr;
 		return transacciones.TryGetValue(t, out tr) ? tr : null;
 	}
 
-	static void Main(string[] args) {
+	static void Main(string[] args)
+	{
 		int puerto = args.Length > 0 ? int.Parse(args[0]) : 8642;
 		Servidor s = new Servidor(puerto, Path.Combine(AppContext.BaseDirectory, "usuarios.txt"));
 		s.Inicia();

@@ -29,7 +29,8 @@ public class tk2dTileMapData
 	public int NumLayers { get { return Layers.Length; } }
 
 	// Isometric layouts shift odd rows by half a tile.
-	public void GetTileOffset(out float x, out float y) {
+	public void GetTileOffset(out float x, out float y)
+	{
 		x = tileType == TileType.Isometric ? 0.5f : 0;
 		y = 0;
 	}
@@ -67,13 +68,15 @@ namespace tk2dRuntime.TileMap
 		public MeshCollider meshCollider;
 		public GameObject gameObject;
 
-		public SpriteChunk(int sizeX, int sizeY) {
+		public SpriteChunk(int sizeX, int sizeY)
+		{
 			spriteIds = new int[sizeX * sizeY];
 			for (int i = 0; i < spriteIds.Length; ++i) spriteIds[i] = -1;
 		}
 		public bool IsEmpty { get { return Array.TrueForAll(spriteIds, id => id < 0); } }
 
-		public void DestroyColliderData(tk2dTileMap tileMap) {
+		public void DestroyColliderData(tk2dTileMap tileMap)
+		{
 			if (colliderMesh != null) UnityEngine.Object.DestroyImmediate(colliderMesh);
 			if (meshCollider != null) UnityEngine.Object.DestroyImmediate(meshCollider);
 			colliderMesh = null; meshCollider = null;
@@ -85,7 +88,8 @@ namespace tk2dRuntime.TileMap
 		public int hash, width, height, divX, divY, numColumns, numRows;
 		SpriteChunk[] chunks;
 
-		public Layer(int hash, int width, int height, int divX, int divY) {
+		public Layer(int hash, int width, int height, int divX, int divY)
+		{
 			this.hash = hash; this.width = width; this.height = height; this.divX = divX; this.divY = divY;
 			numColumns = (width + divX - 1) / divX;
 			numRows = (height + divY - 1) / divY;
@@ -95,7 +99,8 @@ namespace tk2dRuntime.TileMap
 		public bool IsEmpty { get { return Array.TrueForAll(chunks, c => c.IsEmpty); } }
 		public SpriteChunk GetChunk(int x, int y) { return chunks[y * numColumns + x]; }
 
-		public void SetTile(int x, int y, int tile) {
+		public void SetTile(int x, int y, int tile)
+		{
 			SpriteChunk chunk = GetChunk(x / divX, y / divY);
 			chunk.spriteIds[(y % divY) * divX + x % divX] = tile;
 			chunk.Dirty = true;
@@ -116,7 +121,8 @@ namespace tk2dRuntime.TileMap
 		int divX, divY, numColumns, numRows;
 		ColorChunk[] chunks;
 
-		public ColorChannel(int width, int height, int divX, int divY) {
+		public ColorChannel(int width, int height, int divX, int divY)
+		{
 			this.divX = divX; this.divY = divY;
 			numColumns = (width + divX - 1) / divX;
 			numRows = (height + divY - 1) / divY;
@@ -124,17 +130,21 @@ namespace tk2dRuntime.TileMap
 			for (int i = 0; i < chunks.Length; ++i) chunks[i] = new ColorChunk();
 		}
 		public bool IsEmpty { get { return Array.TrueForAll(chunks, c => c.colors.Length == 0); } }
-		public ColorChunk GetChunk(int x, int y) {
+		public ColorChunk GetChunk(int x, int y)
+		{
 			return (x < 0 || y < 0 || x >= numColumns || y >= numRows) ? null : chunks[y * numColumns + x];
 		}
 
-		public void SetColor(int x, int y, Color color) {
+		public void SetColor(int x, int y, Color color)
+		{
 			for (int cy = 0; cy < numRows; ++cy)
-				for (int cx = 0; cx < numColumns; ++cx) {
+				for (int cx = 0; cx < numColumns; ++cx)
+				{
 					int lx = x - cx * divX, ly = y - cy * divY;
 					if (lx < 0 || ly < 0 || lx > divX || ly > divY) continue;
 					ColorChunk chunk = chunks[cy * numColumns + cx];
-					if (chunk.colors.Length == 0) {
+					if (chunk.colors.Length == 0)
+					{
 						chunk.colors = new Color32[(divX + 1) * (divY + 1)];
 						Array.Fill(chunk.colors, (Color32)clearColor);
 					}
@@ -148,7 +158,8 @@ namespace tk2dRuntime.TileMap
 	{
 		// Loop bounds over a chunk's tiles, starting from the corner the sort method names.
 		public static void GetLoopOrder(tk2dTileMapData.SortMethod sortMethod, int sizeX, int sizeY,
-			out int xStart, out int xEnd, out int xDir, out int yStart, out int yEnd, out int yDir) {
+			out int xStart, out int xEnd, out int xDir, out int yStart, out int yEnd, out int yDir)
+			{
 			bool right = sortMethod == tk2dTileMapData.SortMethod.BottomRight || sortMethod == tk2dTileMapData.SortMethod.TopRight;
 			bool top = sortMethod == tk2dTileMapData.SortMethod.TopLeft || sortMethod == tk2dTileMapData.SortMethod.TopRight;
 			if (right) { xStart = sizeX - 1; xEnd = -1; xDir = -1; } else { xStart = 0; xEnd = sizeX; xDir = 1; }
