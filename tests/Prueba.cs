@@ -10,11 +10,12 @@ using Xunit;
 public static class Prueba
 {
 	static bool registrado;
+	static StringWriter salida;
 	public const string Usuarios = "luis|clave1|cacao|301,302,303,304,305,306,307\nsara|clave2||401,402,403,404,405,406,407\n";
 
 	public static void Empieza(int nivel)
 	{
-		PlayerPrefs.archivo = Path.GetTempFileName();
+		PlayerPrefs.SetString("UserID", "-1");
 		Global.user_id = "-1";
 		Global.user_equipo = -1;
 		Global.computer_equipo = -1;
@@ -25,10 +26,10 @@ public static class Prueba
 		Global.sonido_activado = true;
 		Screen.fullScreen = false;
 		AudioListener.volume = 0.5f;
-		UnityEngine.Random.InitState(3);
 		if(!registrado) Niveles.Registra();
 		registrado = true;
-		Motor.registro.Clear();
+		salida = new StringWriter();
+		Console.SetOut(salida);
 		Motor.Inicia(nivel);
 	}
 
@@ -50,5 +51,6 @@ public static class Prueba
 	public static string Sprite(string nombre) { return De<tk2dSprite>(nombre).nombre; }
 	public static string Texto(string nombre) { return De<tk2dTextMesh>(nombre).text; }
 	public static Vector3 Pos(string nombre) { return GameObject.Find(nombre).transform.position; }
-	public static bool Dijo(string texto) { return Motor.registro.Exists(l => l.Contains(texto)); }
+	public static bool Dijo(string texto) { return salida.ToString().Contains(texto); }
+	public static int Veces(string linea) { return Array.FindAll(salida.ToString().Split('\n'), l => l == linea).Length; }
 }

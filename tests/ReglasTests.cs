@@ -51,7 +51,7 @@ public class ReglasTests
 		Assert.Equal("250 PUNTOS", Texto("PuntosTexto"));
 		Assert.StartsWith("DESCUBRE", Texto("CopyBoton"));
 		Haz("click BotonResultado", "click BotonResultado");
-		Assert.Single(Motor.registro.FindAll(l => l == "abre: " + Global.url_ranking));
+		Assert.Equal(1, Veces("abre: " + Global.url_ranking));
 	}
 
 	[Fact]
@@ -61,7 +61,7 @@ public class ReglasTests
 		try
 		{
 			Empieza(Escenas.GENERAL);
-			Haz("espera 1.5", "click ZonaJugar", "espera 3", "escribe 1 luis", "escribe 2 mala", "click BotonLogin", "espera 2");
+			Haz("espera 1.5", "click ZonaJugar", "espera 3", "escribe 1 luis", "escribe 2 mala", "click BotonLogin", "espera 2.5");
 			Assert.True(GameObject.Find("MensajeError").renderer.enabled);
 			Assert.Equal("", typeof(Entrada).GetField("login_password", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(De<Entrada>("Entrada")));
 			Haz("espera 2");
@@ -80,7 +80,7 @@ public class ReglasTests
 			Empieza(Escenas.GENERAL);
 			Haz("espera 1.5", "click ZonaJugar", "espera 3", "escribe 1 " + usuario, "escribe 2 clave2");
 			if(usuario == "") servidor.Para();
-			Haz("click BotonLogin", "espera 3", "click SeleccionAzucar", "espera 1.1");
+			Haz("click BotonLogin", "espera 4", "click SeleccionAzucar", "espera 1.1");
 			servidor.Para();
 			Assert.Equal(4, Global.user_equipo);
 			Assert.Equal(Escenas.ENFRENTAMIENTO, Motor.nivel);

@@ -76,16 +76,15 @@ public class TrabajosTests
 		try
 		{
 			Empieza(Escenas.GENERAL);
-			Haz("espera 1.5", "click ZonaJugar", "espera 3");
+			Haz("espera 1.5", "click ZonaJugar", "espera 4");
 			Assert.Equal(0f, Pos("Login").y);
 			Haz("click BotonRegistrarse", "espera 1.1");
 			Assert.True(Dijo("abre: " + Global.url_registro));
-			Haz("escribe 1 luis", "escribe 2 clave1", "click BotonLogin", "espera 1.5");
+			Haz("escribe 1 luis", "escribe 2 clave1", "click BotonLogin", "espera 3");
 			string id = (301 + DateTime.Now.Day % 7).ToString();
 			Assert.Equal(id, Global.user_id);
 			Assert.Equal(id, PlayerPrefs.GetString("UserID", "-1"));
 			Assert.Equal(2, Global.user_equipo);
-			Haz("espera 1.5");
 			Assert.Equal(Escenas.ENFRENTAMIENTO, Motor.nivel);
 		}
 		finally { servidor.Para(); }
@@ -99,12 +98,12 @@ public class TrabajosTests
 		{
 			Empieza(Escenas.GENERAL);
 			PlayerPrefs.SetString("UserID", "304");
-			Haz("espera 1.5", "click ZonaJugar", "espera 3");
+			Haz("espera 1.5", "click ZonaJugar", "espera 3.5");
 			Assert.Equal(2, Global.user_equipo);
 			Assert.Equal(Escenas.ENFRENTAMIENTO, Motor.nivel);
 			Empieza(Escenas.GENERAL);
 			PlayerPrefs.SetString("UserID", "404");
-			Haz("espera 1.5", "click ZonaJugar", "espera 3");
+			Haz("espera 1.5", "click ZonaJugar", "espera 3.5");
 			Assert.Equal(-1, Global.user_equipo);
 			Haz("click SeleccionLeche", "espera 1.1");
 			Assert.Equal(Escenas.ENFRENTAMIENTO, Motor.nivel);

@@ -104,6 +104,5 @@ namespace UnityEngine
 	{
 		static System.Random azar = new System.Random();
 		public static float value { get { return (float)azar.NextDouble(); } }
-		public static void InitState(int semilla) { azar = new System.Random(semilla); }
 	}
 }
