@@ -79,7 +79,7 @@ public class MapaTests
 	[Fact]
 	public void RenderMeshBuilder_SoloSubmallasDeMaterialesUsados()
 	{
-		var L = tk2dSpriteDefinition.ColliderType.None;
+		var L = tk2dSpriteDefinition.ColliderType.Unset;
 		tk2dTileMap mapa = Mapa.Nuevo(2, 1, 2, 1, new[] { Mapa.Baldosa(0, L), Mapa.Baldosa(2, L) }, "A", "B", "C");
 		mapa.Layers[0].SetTile(0, 0, 1); mapa.Layers[0].SetTile(1, 0, 0);
 		RenderMeshBuilder.Build(mapa, false, true);
@@ -93,7 +93,7 @@ public class MapaTests
 	[Fact]
 	public void RenderMeshBuilder_MezclaLasCuatroEsquinas()
 	{
-		var d = Mapa.Baldosa(0, tk2dSpriteDefinition.ColliderType.None);
+		var d = Mapa.Baldosa(0, tk2dSpriteDefinition.ColliderType.Unset);
 		d.positions = new[] { new Vector3(-0.3f, -0.5f, 0), new Vector3(0.7f, 0.5f, 0), new Vector3(0.2f, 0, 0), new Vector3(0.45f, -0.5f, 0), new Vector3(1.2f, 1.5f, 0) };
 		d.uvs = new Vector2[5];
 		d.untrimmedBoundsData = new[] { new Vector3(0.2f, 0, 0), new Vector3(1, 1, 0) };

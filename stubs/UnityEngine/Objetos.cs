@@ -27,8 +27,7 @@ namespace UnityEngine
 		{
 			List<Object> lista = new List<Object>();
 			foreach (GameObject go in Motor.objetos)
-				if (go.activeInHierarchy)
-					foreach (Component c in go.componentes)
+				foreach (Component c in go.componentes)
 						if (tipo.IsInstanceOfType(c)) lista.Add(c);
 			return lista.ToArray();
 		}
@@ -36,7 +35,6 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		public bool active = true;
 		public int layer;
 		internal bool conservado, destruido;
 		internal List<Component> componentes = new List<Component>();
@@ -49,12 +47,10 @@ namespace UnityEngine
 			Motor.objetos.Add(this);
 		}
 
-		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Motor.objetos)
-				if (go.name == name && go.activeInHierarchy) return go;
+				if (go.name == name) return go;
 			return null;
 		}
 
@@ -97,9 +93,8 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public override string name { get { return gameObject.name; } }
 		public Component GetComponent(string tipo) { return gameObject.GetComponent(tipo); }
-		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 	}
 
 	public class Transform : Component
@@ -193,7 +188,7 @@ namespace UnityEngine
 			foreach (GameObject go in Motor.objetos)
 			{
 				BoxCollider caja = go.GetComponent<BoxCollider>();
-				if (caja == null || !go.activeInHierarchy || ((1 << go.layer) & mascara) == 0) continue;
+				if (caja == null || ((1 << go.layer) & mascara) == 0) continue;
 				Vector3 c = go.transform.position + caja.center;
 				float z = c.z - caja.size.z / 2 - rayo.origin.z;
 				if (Mathf.Abs(rayo.origin.x - c.x) <= caja.size.x / 2 && Mathf.Abs(rayo.origin.y - c.y) <= caja.size.y / 2 && z >= 0 && z < mejor)
@@ -210,13 +205,12 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		// Lo pone el anfitrion: los bucles suenan hasta Pause, los demas duran su clip
+		// Lo pone el anfitrion: los bucles suenan hasta Pause, los demas un segundo
 		public bool loop;
-		public float duracion = 1;
 		bool sonando;
 		float inicio;
 
-		public bool isPlaying { get { return sonando && (loop || Time.time - inicio < duracion); } }
+		public bool isPlaying { get { return sonando && (loop || Time.time - inicio < 1); } }
 
 		public void Play()
 		{

@@ -18,20 +18,18 @@ public class tk2dTileMap
 
 public class tk2dTileMapData
 {
-	public enum SortMethod { BottomLeft, TopLeft, BottomRight, TopRight }
-	public enum TileType { Rectangular, Isometric }
+	public enum SortMethod { BottomLeft }
 
 	public Vector3 tileSize = new Vector3(1, 1, 1);
 	public UnityEngine.Object[] tilePrefabs = new UnityEngine.Object[0];
 	public LayerInfo[] Layers = new LayerInfo[0];
 	public SortMethod sortMethod = SortMethod.BottomLeft;
-	public TileType tileType = TileType.Rectangular;
 	public int NumLayers { get { return Layers.Length; } }
 
-	// Isometric layouts shift odd rows by half a tile.
+	// A plain rectangular layout: no row is shifted
 	public void GetTileOffset(out float x, out float y)
 	{
-		x = tileType == TileType.Isometric ? 0.5f : 0;
+		x = 0;
 		y = 0;
 	}
 }
@@ -44,7 +42,7 @@ public class tk2dSpriteCollectionData
 
 public class tk2dSpriteDefinition
 {
-	public enum ColliderType { Unset, None, Box, Mesh }
+	public enum ColliderType { Unset, Box, Mesh }
 
 	public Vector3[] positions;
 	public Vector2[] uvs;
@@ -156,14 +154,12 @@ namespace tk2dRuntime.TileMap
 
 	public static class BuilderUtil
 	{
-		// Loop bounds over a chunk's tiles, starting from the corner the sort method names.
+		// The only sort method: rows from the bottom, tiles from the left
 		public static void GetLoopOrder(tk2dTileMapData.SortMethod sortMethod, int sizeX, int sizeY,
 			out int xStart, out int xEnd, out int xDir, out int yStart, out int yEnd, out int yDir)
-			{
-			bool right = sortMethod == tk2dTileMapData.SortMethod.BottomRight || sortMethod == tk2dTileMapData.SortMethod.TopRight;
-			bool top = sortMethod == tk2dTileMapData.SortMethod.TopLeft || sortMethod == tk2dTileMapData.SortMethod.TopRight;
-			if (right) { xStart = sizeX - 1; xEnd = -1; xDir = -1; } else { xStart = 0; xEnd = sizeX; xDir = 1; }
-			if (top) { yStart = sizeY - 1; yEnd = -1; yDir = -1; } else { yStart = 0; yEnd = sizeY; yDir = 1; }
+		{
+			xStart = 0; xEnd = sizeX; xDir = 1;
+			yStart = 0; yEnd = sizeY; yDir = 1;
 		}
 	}
 }
