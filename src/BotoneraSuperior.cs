@@ -12,8 +12,8 @@ public class BotoneraSuperior : MonoBehaviour {
 		// The icon shows the action a press would do: "off" while sound is on.
 		botonSonido = (tk2dSprite)GameObject.Find("SBotonSonido").GetComponent("tk2dSprite");
 		if(GameObject.Find("General") != null){
-			// Sonidos is looked up only when General exists; without them the buttons here would
-			// hit null references.
+			// Sonidos is looked up only when General exists; without them the buttons here do
+			// nothing.
 			sonidos = (Sonidos)GameObject.Find("Sonidos").GetComponent("Sonidos");
 			general = (General)GameObject.Find("General").GetComponent("General");
 		}
@@ -34,7 +34,7 @@ public class BotoneraSuperior : MonoBehaviour {
 	public void Click(string cual)
 	{
 		// Presses during a fade are ignored so the flag and the sound cannot fall out of step.
-		if(cual == "SBotonSonido" && !sonidos.fadeando)
+		if(cual == "SBotonSonido" && sonidos != null && !sonidos.fadeando)
 		{
 			if(Global.sonido_activado){
 				Global.sonido_activado = false;
@@ -47,7 +47,7 @@ public class BotoneraSuperior : MonoBehaviour {
 			}
 			
 		}
-		if(cual == "SBotonFull"){
+		if(cual == "SBotonFull" && general != null){
 			Brivitra.Console.Log("Full <>");
 			general.FullScreenToogle();	
 		}

@@ -87,6 +87,7 @@ public class Entrada : MonoBehaviour
 			{
 				internet_testing = false;
 				internet_testing_time = 0;
+				StopCoroutine("PruebaInternet");
 				
 				Global.internet = 0;
 				fondo_menu.Fade(false);
@@ -114,8 +115,8 @@ public class Entrada : MonoBehaviour
 	{
 		if(pantalla == Pantalla.LOGIN)
 		{
-			login_usuario = GUI.TextField(new Rect( ((camara.pixelWidth) - (263 * (camara.pixelHeight / 640))) / 2 , 179 * (camara.pixelHeight/640) , 263 * (camara.pixelHeight / 640), 65 * (camara.pixelHeight / 640) ), login_usuario, estilo_input);
-			login_password = GUI.PasswordField(new Rect(((camara.pixelWidth) - (263 * (camara.pixelHeight / 640))) / 2  , 300* (camara.pixelHeight/640) , 263* (camara.pixelHeight / 640), 65 * (camara.pixelHeight / 640) ), login_password, '*' , estilo_input);
+			login_usuario = GUI.TextField(new Rect( ((camara.pixelWidth) - (263 * (camara.pixelHeight / 640f))) / 2 , 179 * (camara.pixelHeight/640f) , 263 * (camara.pixelHeight / 640f), 65 * (camara.pixelHeight / 640f) ), login_usuario, estilo_input);
+			login_password = GUI.PasswordField(new Rect(((camara.pixelWidth) - (263 * (camara.pixelHeight / 640f))) / 2  , 300* (camara.pixelHeight/640f) , 263* (camara.pixelHeight / 640f), 65 * (camara.pixelHeight / 640f) ), login_password, '*' , estilo_input);
 		}
 	}
 	
@@ -313,9 +314,10 @@ public class Entrada : MonoBehaviour
 		boton_cerrar_sesion = GameObject.Find("BotonCerrarSesion");
 		boton_cerrar_sesion.transform.position += new Vector3(0,-200,0);
 		
+		preferencias = (Preferencias)GameObject.Find ("Preferencias").GetComponent("Preferencias");
+		
 		if(!Application.isWebPlayer)
 		{
-			preferencias = (Preferencias)GameObject.Find ("Preferencias").GetComponent("Preferencias");
 			Global.user_id = preferencias.Usuario;
 			
 			if(Global.user_id != "-1")
@@ -475,6 +477,8 @@ public class Entrada : MonoBehaviour
 		}
 		else if (Global.internet == 1)
 		{
+			internet_testing = false;
+			
 			if(Global.user_id != "-1")
 			{
 				StartCoroutine("GetEquipoUsuario");
@@ -486,6 +490,8 @@ public class Entrada : MonoBehaviour
 		}
 		else
 		{
+			internet_testing = false;
+			
 			fondo_menu.Fade(false);
 			cargando.Mostrar(false);
 			
@@ -705,7 +711,7 @@ public class Entrada : MonoBehaviour
 	
 	private IEnumerator CompruebaLogin()
     {
-		WWW peticion = new WWW(Uri.EscapeUriString(Global.ruta_auth + login_usuario + "|" + login_password));
+		WWW peticion = new WWW(Global.ruta_auth + Uri.EscapeDataString(login_usuario) + "|" + Uri.EscapeDataString(login_password));
 		
 		yield return peticion;
 		

@@ -33,8 +33,8 @@ public class Fade : MonoBehaviour
 					sprite.color = new Color(0.0f,0.0f,0.0f,tiempo);
 				}
 				
-				// tiempo falls from tiempo_original to 0 at 1/tiempo_original per second, e.g.
-				// time 2 makes it drop 0.5 per second.
+				// tiempo falls from 1 to 0 at 1/tiempo_original per second, e.g. time 2 makes it
+				// drop 0.5 per second.
 				tiempo-= Time.deltaTime * (1/tiempo_original);
 			}
 			else
@@ -84,7 +84,7 @@ public class Fade : MonoBehaviour
 		}
 		else
 		{
-			tiempo = time;
+			tiempo = 1;
 			tiempo_original = time;
 			fadea = sentido;
 			if(sentido)

@@ -163,7 +163,7 @@ public class General : MonoBehaviour
 		System.Text.StringBuilder sb = new System.Text.StringBuilder();
 		string stream_lista = "";
 		
-		stream_lista = hash_array[0].ToString() + Global.puntuacion_token.ToString() + Global.puntos.ToString() + hash_array[resto].ToString() + equipos_nombre[Global.user_equipo].ToString();
+		stream_lista = hash_array[0].ToString() + Global.puntuacion_token.ToString() + Global.puntos.ToString() + hash_array[resto].ToString() + (Global.user_equipo != -1 ? equipos_nombre[Global.user_equipo] : "-1");
 		stream = sha1.ComputeHash(encoding.GetBytes(stream_lista));
 		
 		for (int i = 0; i < stream.Length; i++)

@@ -186,7 +186,7 @@ public class Jugador : MonoBehaviour
 					{
 						// With the ball on the positive side, half of its x is added to the
 						// advance.
-						avance = (juego.Avances[posicion-1] * signo) + (balon.transform.position.x / 2.0f);
+						avance = juego.Avances[posicion-1] + (balon.transform.position.x / 2.0f);
 					}
 					Vector2 destino = new Vector2((juego.Posiciones[posicion-1].x + avance) * signo, juego.Posiciones[posicion-1].y * signo);
 					if(Brivitra.Calcula.Distancia(gameObject, destino) > 30)

@@ -11,7 +11,7 @@ public static class Prueba
 {
 	static bool registrado;
 	static StringWriter salida;
-	public const string Usuarios = "luis|clave1|cacao|301,302,303,304,305,306,307\nsara|clave2||401,402,403,404,405,406,407\n";
+	public const string Usuarios = "luis|clave1|cacao|301,302,303,304,305,306,307\nsara|clave2||401,402,403,404,405,406,407\neva|clave#3|azucar|501,502,503,504,505,506,507\n";
 
 	public static void Empieza(int nivel)
 	{

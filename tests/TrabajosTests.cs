@@ -86,6 +86,14 @@ public class TrabajosTests
 			Assert.Equal(id, PlayerPrefs.GetString("UserID", "-1"));
 			Assert.Equal(2, Global.user_equipo);
 			Assert.Equal(Escenas.ENFRENTAMIENTO, Motor.nivel);
+			// Con la conexion ya probada el login sigue pasados 7 s, y la clave lleva un #
+			Empieza(Escenas.GENERAL);
+			Global.internet = 1;
+			Haz("espera 1.5", "click ZonaJugar", "espera 9");
+			Assert.Equal(1, Global.internet);
+			Assert.Equal(0f, GameObject.Find("SeleccionAzucar").transform.localScale.x);
+			Haz("escribe 1 eva", "escribe 2 clave#3", "click BotonLogin", "espera 3");
+			Assert.Equal((501 + DateTime.Now.Day % 7).ToString(), Global.user_id);
 		}
 		finally { servidor.Para(); }
 	}
@@ -143,6 +151,8 @@ public class TrabajosTests
 			Assert.Equal(new[] { "", "milk", "cacao", "avellana", "sugar" }[Global.computer_equipo] + "_rojo", Sprite("PersoIzquierda"));
 			Haz("espera 1.4");
 			Assert.Equal(Escenas.ENFRENTAMIENTO, Motor.nivel);
+			// El fundido dura 0.5 s: aun no ha acabado
+			Assert.InRange(De<tk2dSprite>("Fade").color.a, 0.5f, 0.9f);
 			Haz("espera 0.3");
 			Assert.Equal(Escenas.JUEGO, Motor.nivel);
 			Haz("espera 1");
@@ -175,6 +185,11 @@ public class TrabajosTests
 			Assert.NotEqual(0f, GameObject.Find("Copa").transform.eulerAngles.z);
 			Haz("espera 1.1", "click BotonMenu", "espera 0.7");
 			Assert.Equal(Escenas.ENTRADA, Motor.nivel);
+			// Sin equipo tambien se guarda
+			Empieza(Escenas.GENERAL);
+			Global.internet = 1;
+			Haz("espera 1.2", "mensaje General Pantalla Enfrentamiento", "espera 1", "mensaje General Pantalla Resultado", "espera 1");
+			Assert.Contains("1001|0|0-0", servidor.guardadas);
 		}
 		finally { servidor.Para(); }
 	}

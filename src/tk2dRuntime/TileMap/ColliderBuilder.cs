@@ -104,7 +104,7 @@ namespace tk2dRuntime.TileMap
 
 		        // When normal data is serialized, we can be sure it is up to date
 		        if (tileMap.serializeRenderData)
-		            chunk.mesh.RecalculateNormals();
+		            chunk.colliderMesh.RecalculateNormals();
 
 		        // Assigned last, once vertices, triangles and bounds are set.
 		        chunk.meshCollider.sharedMesh = chunk.colliderMesh;
