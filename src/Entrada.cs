@@ -115,8 +115,8 @@ public class Entrada : MonoBehaviour
 	{
 		if(pantalla == Pantalla.LOGIN)
 		{
-			login_usuario = GUI.TextField(new Rect( ((camara.pixelWidth) - (263 * (camara.pixelHeight / 640f))) / 2 , 179 * (camara.pixelHeight/640f) , 263 * (camara.pixelHeight / 640f), 65 * (camara.pixelHeight / 640f) ), login_usuario, estilo_input);
-			login_password = GUI.PasswordField(new Rect(((camara.pixelWidth) - (263 * (camara.pixelHeight / 640f))) / 2  , 300* (camara.pixelHeight/640f) , 263* (camara.pixelHeight / 640f), 65 * (camara.pixelHeight / 640f) ), login_password, '*' , estilo_input);
+			login_usuario = GUI.TextField(new Rect( ((camara.pixelWidth) - (263 * (camara.pixelHeight / 640))) / 2 , 179 * (camara.pixelHeight/640) , 263 * (camara.pixelHeight / 640), 65 * (camara.pixelHeight / 640) ), login_usuario, estilo_input);
+			login_password = GUI.PasswordField(new Rect(((camara.pixelWidth) - (263 * (camara.pixelHeight / 640))) / 2  , 300* (camara.pixelHeight/640) , 263* (camara.pixelHeight / 640), 65 * (camara.pixelHeight / 640) ), login_password, '*' , estilo_input);
 		}
 	}
 	

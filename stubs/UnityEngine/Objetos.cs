@@ -151,7 +151,8 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public int pixelWidth = 960, pixelHeight = 640;
+		// En coma flotante, como en el Unity de los scripts: Entrada divide pixelHeight / 640
+		public float pixelWidth = 960, pixelHeight = 640;
 		public float orthographicSize = 320;
 		public Matrix4x4 projectionMatrix = Matrix4x4.identity;
 
