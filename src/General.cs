@@ -17,7 +17,7 @@ public class General : MonoBehaviour
     {
 		DontDestroyOnLoad(gameObject);
 		
-		Application.LoadLevel(1);
+		Application.LoadLevel(Escenas.ENTRADA);
 		
 		sonidos = (Sonidos)GameObject.Find("Sonidos").GetComponent("Sonidos");
 		
@@ -46,7 +46,7 @@ public class General : MonoBehaviour
 				Global.computer_equipo = (int)Mathf.Floor(UnityEngine.Random.value * 4) + 1;
 			}
 			
-            Application.LoadLevel(2);
+            Application.LoadLevel(Escenas.ENFRENTAMIENTO);
 			
 			StartCoroutine("GetPartidaTransaction");
         }
@@ -54,24 +54,24 @@ public class General : MonoBehaviour
         if (cual == "Juego")
         {
 			sonidos.PonPartido(true);
-            Application.LoadLevel(3);
+            Application.LoadLevel(Escenas.JUEGO);
         }
 
         if (cual == "Resultado")
         {
 			sonidos.PonPartido(false);
-            Application.LoadLevel(4);
+            Application.LoadLevel(Escenas.RESULTADO);
         }
 		
 		if (cual == "Entrada")
         {
-			Application.LoadLevel(1);
+			Application.LoadLevel(Escenas.ENTRADA);
         }
 		
 		if (cual == "MenuDesdeJuego")
         {
 			sonidos.PonPartido(false);
-			Application.LoadLevel(1);
+			Application.LoadLevel(Escenas.ENTRADA);
         }
 		
 		if (cual == "JuegoDesdeJuego")
@@ -79,7 +79,7 @@ public class General : MonoBehaviour
 			Global.puntuacion[0] = 0;
 			Global.puntuacion[1] = 0;
 			
-			Application.LoadLevel(3);
+			Application.LoadLevel(Escenas.JUEGO);
         }
     }
 	
