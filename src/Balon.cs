@@ -347,7 +347,7 @@ public class Balon : MonoBehaviour {
 		
 		Brivitra.Console.Log("A puerta!!!!!");
 		
-		int equipo_aux = (equipo==1)?1:-1;
+		int equipo_aux = (equipo==Jugador.Equipo.LECHE)?1:-1;
 		
 		// The basket is at x = 2365 for team 1 and x = -2365 for any other value.
 		Vector2 posicion_canasta = new Vector2(2365*equipo_aux, 0);

@@ -86,22 +86,22 @@ public class Enfrentamiento : MonoBehaviour {
 		
 		// Derecha
 		switch( Global.user_equipo ){
-			case 3:
+			case Jugador.Equipo.AVELLANAS:
 				this.derecha.spriteId = this.derecha.GetSpriteIdByName("avellana_azul");
 				texto_derecha.spriteId = texto_derecha.GetSpriteIdByName("vs_texto_avellanas");
 				break;
 			
-			case 4:
+			case Jugador.Equipo.AZUCAR:
 				this.derecha.spriteId = this.derecha.GetSpriteIdByName("sugar_azul");
 				texto_derecha.spriteId = texto_derecha.GetSpriteIdByName("vs_texto_azucar");
 				break;
 			
-			case 2:
+			case Jugador.Equipo.CACAO:
 				this.derecha.spriteId = this.derecha.GetSpriteIdByName("cacao_azul");
 				texto_derecha.spriteId = texto_derecha.GetSpriteIdByName("vs_texto_cacao");
 				break;
 			
-			case 1:
+			case Jugador.Equipo.LECHE:
 				this.derecha.spriteId = this.derecha.GetSpriteIdByName("milk_azul");
 				texto_derecha.spriteId = texto_derecha.GetSpriteIdByName("vs_texto_leche");
 				break;
@@ -112,22 +112,22 @@ public class Enfrentamiento : MonoBehaviour {
 		
 		// Izquierda
 		switch( Global.computer_equipo ){
-			case 3:
+			case Jugador.Equipo.AVELLANAS:
 				this.izquierda.spriteId = this.izquierda.GetSpriteIdByName("avellana_rojo");
 				texto_izquierda.spriteId = texto_izquierda.GetSpriteIdByName("vs_texto_avellanas");
 				break;
 			
-			case 4:
+			case Jugador.Equipo.AZUCAR:
 				this.izquierda.spriteId = this.izquierda.GetSpriteIdByName("sugar_rojo");
 				texto_izquierda.spriteId = texto_izquierda.GetSpriteIdByName("vs_texto_azucar");
 				break;
 			
-			case 2:
+			case Jugador.Equipo.CACAO:
 				this.izquierda.spriteId = this.izquierda.GetSpriteIdByName("cacao_rojo");
 				texto_izquierda.spriteId = texto_izquierda.GetSpriteIdByName("vs_texto_cacao");
 				break;
 			
-			case 1:
+			case Jugador.Equipo.LECHE:
 				this.izquierda.spriteId = this.izquierda.GetSpriteIdByName("milk_rojo");
 				texto_izquierda.spriteId = texto_izquierda.GetSpriteIdByName("vs_texto_leche");
 				break;

@@ -168,19 +168,19 @@ public class Entrada : MonoBehaviour
 			
 			if(evento == "SeleccionCacao")
 			{
-				Global.user_equipo = 2;
+				Global.user_equipo = Jugador.Equipo.CACAO;
 			}
 			if(evento == "SeleccionLeche")
 			{
-				Global.user_equipo = 1;
+				Global.user_equipo = Jugador.Equipo.LECHE;
 			}
 			if(evento == "SeleccionAvellanas")
 			{
-				Global.user_equipo = 3;
+				Global.user_equipo = Jugador.Equipo.AVELLANAS;
 			}
 			if(evento == "SeleccionAzucar")
 			{
-				Global.user_equipo = 4;
+				Global.user_equipo = Jugador.Equipo.AZUCAR;
 			}
 			
 			seleccion.Mostrar(false);
@@ -585,22 +585,22 @@ public class Entrada : MonoBehaviour
 				
 				if(resultado["response"].ToString() == hashes_equipos[1].ToString())
 				{
-					Global.user_equipo = 1;
+					Global.user_equipo = Jugador.Equipo.LECHE;
 				}
 				
 				if(resultado["response"].ToString() == hashes_equipos[2].ToString())
 				{
-					Global.user_equipo = 2;
+					Global.user_equipo = Jugador.Equipo.CACAO;
 				}
 				
 				if(resultado["response"].ToString() == hashes_equipos[3].ToString())
 				{
-					Global.user_equipo = 3;
+					Global.user_equipo = Jugador.Equipo.AVELLANAS;
 				}
 				
 				if(resultado["response"].ToString() == hashes_equipos[4].ToString())
 				{
-					Global.user_equipo = 4;
+					Global.user_equipo = Jugador.Equipo.AZUCAR;
 				}
 			}
 		}

@@ -87,22 +87,22 @@ public class Resultado : MonoBehaviour {
 		
 		// Configurar avatares
 		switch(equipos[0]) {
-		case 3:
+		case Jugador.Equipo.AVELLANAS:
 			avatar1.spriteId = avatar1.GetSpriteIdByName("avatar_avellanas");
 			avatar1texto.text = "SÚPER\nAVELLANAS";
 			puntos_texto_equipo.text = "PARA LAS SÚPER AVELLANAS";
 		break;
-		case 4:
+		case Jugador.Equipo.AZUCAR:
 			avatar1.spriteId = avatar1.GetSpriteIdByName("avatar_azucar");
 			avatar1texto.text = "HÉROES DE\nAZÚCAR";
 			puntos_texto_equipo.text = "PARA LOS HÉROES DE AZÚCAR";
 		break;
-		case 2:
+		case Jugador.Equipo.CACAO:
 			avatar1.spriteId = avatar1.GetSpriteIdByName("avatar_cacao");
 			avatar1texto.text = "GUERREROS\nDEL CACAO";
 			puntos_texto_equipo.text = "PARA LOS GUERREROS DEL CACAO";
 		break;
-		case 1:
+		case Jugador.Equipo.LECHE:
 			avatar1.spriteId = avatar1.GetSpriteIdByName("avatar_leche");
 			avatar1texto.text = "TITANES\nDE LECHE";
 			puntos_texto_equipo.text = "PARA LOS TITANES DE LECHE";
@@ -112,19 +112,19 @@ public class Resultado : MonoBehaviour {
 		puntos_texto_equipo.Commit();
 		
 		switch(equipos[1]) {
-		case 3:
+		case Jugador.Equipo.AVELLANAS:
 			avatar2.spriteId = avatar2.GetSpriteIdByName("avatar_avellanas");
 			avatar2texto.text = "SÚPER\nAVELLANAS";
 		break;
-		case 4:
+		case Jugador.Equipo.AZUCAR:
 			avatar2.spriteId = avatar2.GetSpriteIdByName("avatar_azucar");
 			avatar2texto.text = "HÉROES DE\nAZÚCAR";
 		break;
-		case 2:
+		case Jugador.Equipo.CACAO:
 			avatar2.spriteId = avatar2.GetSpriteIdByName("avatar_cacao");
 			avatar2texto.text = "GUERREROS\nDEL CACAO";
 		break;
-		case 1:
+		case Jugador.Equipo.LECHE:
 			avatar2.spriteId = avatar2.GetSpriteIdByName("avatar_leche");
 			avatar2texto.text = "TITANES\nDE LECHE";
 		break;
