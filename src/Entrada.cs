@@ -531,7 +531,7 @@ public class Entrada : MonoBehaviour
 				
 				hashes_equipos[0] = "";				
 				
-				stream_lista = Global.hash_array[0].ToString() + Global.user_id + "leche";
+				stream_lista = Global.hash_array[0] + Global.user_id + "leche";
 				stream = sha1.ComputeHash(encoding.GetBytes(stream_lista));
 				
 				for (int i = 0; i < stream.Length; i++)
@@ -544,7 +544,7 @@ public class Entrada : MonoBehaviour
 				
 				//------------------------------
 				
-				stream_lista = Global.hash_array[0].ToString() + Global.user_id + "cacao";
+				stream_lista = Global.hash_array[0] + Global.user_id + "cacao";
 				stream = sha1.ComputeHash(encoding.GetBytes(stream_lista));
 				
 				for (int i = 0; i < stream.Length; i++)
@@ -557,7 +557,7 @@ public class Entrada : MonoBehaviour
 				
 				//------------------------------
 				
-				stream_lista = Global.hash_array[0].ToString() + Global.user_id + "avellanas";
+				stream_lista = Global.hash_array[0] + Global.user_id + "avellanas";
 				stream = sha1.ComputeHash(encoding.GetBytes(stream_lista));
 				
 				for (int i = 0; i < stream.Length; i++)
@@ -570,7 +570,7 @@ public class Entrada : MonoBehaviour
 				
 				//------------------------------
 				
-				stream_lista = Global.hash_array[0].ToString() + Global.user_id + "azucar";
+				stream_lista = Global.hash_array[0] + Global.user_id + "azucar";
 				stream = sha1.ComputeHash(encoding.GetBytes(stream_lista));
 				
 				for (int i = 0; i < stream.Length; i++)
@@ -583,22 +583,22 @@ public class Entrada : MonoBehaviour
 				
 				//-------------------
 				
-				if(resultado["response"].ToString() == hashes_equipos[1].ToString())
+				if(resultado["response"].ToString() == hashes_equipos[1])
 				{
 					Global.user_equipo = Jugador.Equipo.LECHE;
 				}
 				
-				if(resultado["response"].ToString() == hashes_equipos[2].ToString())
+				if(resultado["response"].ToString() == hashes_equipos[2])
 				{
 					Global.user_equipo = Jugador.Equipo.CACAO;
 				}
 				
-				if(resultado["response"].ToString() == hashes_equipos[3].ToString())
+				if(resultado["response"].ToString() == hashes_equipos[3])
 				{
 					Global.user_equipo = Jugador.Equipo.AVELLANAS;
 				}
 				
-				if(resultado["response"].ToString() == hashes_equipos[4].ToString())
+				if(resultado["response"].ToString() == hashes_equipos[4])
 				{
 					Global.user_equipo = Jugador.Equipo.AZUCAR;
 				}

@@ -163,7 +163,7 @@ public class General : MonoBehaviour
 		System.Text.StringBuilder sb = new System.Text.StringBuilder();
 		string stream_lista = "";
 		
-		stream_lista = hash_array[0].ToString() + Global.puntuacion_token.ToString() + Global.puntos.ToString() + hash_array[resto].ToString() + (Global.user_equipo != -1 ? equipos_nombre[Global.user_equipo] : "-1");
+		stream_lista = hash_array[0] + Global.puntuacion_token.ToString() + Global.puntos.ToString() + hash_array[resto] + (Global.user_equipo != -1 ? equipos_nombre[Global.user_equipo] : "-1");
 		stream = sha1.ComputeHash(encoding.GetBytes(stream_lista));
 		
 		for (int i = 0; i < stream.Length; i++)
@@ -173,8 +173,8 @@ public class General : MonoBehaviour
 		
 		string hash_puntuacion = sb.ToString();
 
-		string url_final = Uri.EscapeUriString(Global.ruta_server + "save/" + Global.puntos.ToString() + "|" + Global.partida_id.ToString() + "|" + hash_puntuacion.ToString()
-												+ "|" + Global.developer_key.ToString() + "|" + Global.disposivo.ToString()+ "|" + Global.resultado_texto.ToString());
+		string url_final = Uri.EscapeUriString(Global.ruta_server + "save/" + Global.puntos.ToString() + "|" + Global.partida_id + "|" + hash_puntuacion
+												+ "|" + Global.developer_key + "|" + Global.disposivo+ "|" + Global.resultado_texto);
 		WWW peticion = new WWW(url_final);
 		yield return peticion;
 		
