@@ -97,11 +97,11 @@ public class General : MonoBehaviour
 		
 		if(Global.user_equipo != -1) 
 		{
-			url_final = Uri.EscapeUriString(Global.ruta_server + "new/" + Global.user_id + "|" + Global.game_id + "|" + equipos_nombre[Global.user_equipo] + "|" + Global.disposivo);
+			url_final = Uri.EscapeUriString(Global.ruta_server + "new/" + Global.user_id + "|" + Global.game_id + "|" + equipos_nombre[Global.user_equipo] + "|" + Global.dispositivo);
 		}
 		else
 		{
-			url_final = Uri.EscapeUriString(Global.ruta_server + "new/" + Global.user_id + "|" + Global.game_id + "|" + "-1" + "|" + Global.disposivo);
+			url_final = Uri.EscapeUriString(Global.ruta_server + "new/" + Global.user_id + "|" + Global.game_id + "|" + "-1" + "|" + Global.dispositivo);
 		}
 		
 		Console.Log(": " + url_final);
@@ -174,7 +174,7 @@ public class General : MonoBehaviour
 		string hash_puntuacion = sb.ToString();
 
 		string url_final = Uri.EscapeUriString(Global.ruta_server + "save/" + Global.puntos.ToString() + "|" + Global.partida_id + "|" + hash_puntuacion
-												+ "|" + Global.developer_key + "|" + Global.disposivo+ "|" + Global.resultado_texto);
+												+ "|" + Global.developer_key + "|" + Global.dispositivo+ "|" + Global.resultado_texto);
 		WWW peticion = new WWW(url_final);
 		yield return peticion;
 		

@@ -28,7 +28,7 @@ public static class Global
 	public static string puntuacion_token = "";
 	public static string game_id = "GAME_ID";
 	public static string developer_key = "DEVELOPER_KEY";
-	public static string disposivo = "pc";
+	public static string dispositivo = "pc";
 	
 	public static string[] hash_array = {"HASH_SALT_0",
 										 "HASH_SALT_1",
